@@ -29,6 +29,39 @@ namespace FalconPowerMeter
         private const int OPEN_SPLIT_DIST  = 544;
         private const int CLOSE_SPLIT_DIST = 90;
 
+        // Command codes that SettingsStorage switches on, and the dialogs' commands
+        public enum cmd : uint
+        {
+            StartDataLogging    = MA24118A.DATALOG,
+            SelectPage          = MA24118A.PAGEWRITE,
+            SaveRecall          = MA24118A.SAVE,
+            LoadRecall          = MA24118A.RECALL
+        }
+        public const uint cmdMode               = MA24118A.CHMOD;
+        public const uint cmdAperture           = MA24118A.CHAPERT;
+        public const uint cmdTslt               = MA24118A.TSLTPARAMS;
+        public const uint cmdAverage            = MA24118A.SCOPEPARAMS;
+        public const uint cmdAverageType        = MA24118A.AVGTYP;
+        public const uint cmdAverageAutoType    = MA24118A.AUTOAVG;
+        public const uint cmdAverageCount       = MA24118A.AVGCNT;
+        public const uint cmdAverageAutoSrc     = MA24118A.AUTOAVGSRC;
+        public const uint cmdAverageAutoRes     = MA24118A.AUTOAVGRES;
+        public const uint cmdTriggerSource      = MA24118A.TRGSRC;
+        public const uint cmdTriggerArmType     = MA24118A.TRGARMTYP;
+        public const uint cmdTriggerLevel       = MA24118A.TRGLVL;
+        public const uint cmdTriggerEdge        = MA24118A.TRGEDG;
+        public const uint cmdTriggerDelay       = MA24118A.TRGDLY;
+        public const uint cmdTriggerNoise       = MA24118A.TRGNOISE;
+        public const uint cmdCwduty             = MA24118A.CWDUTY;
+        public const uint cmdRelative           = MA24118A.CWREL;
+        public const uint cmdOffset             = MA24118A.FIXOFF;
+        public const uint cmdFrequency          = MA24118A.FREQ;
+        public const uint cmdTriggerAuto        = MA24118A.ABORTTRG;
+        public const uint cmdTriggerGateEnable  = MA24118A.GENABLE;
+        public const uint cmdTriggerGateValues  = MA24118A.GATEPARAMS;
+        public const uint cmdUnits              = MA24118A.UNIT;
+        public const uint cmdRange              = MA24118A.SETRNG;
+
         private static string[] SENSOR_VID;
         private static string[] SENSOR_PID;
 
@@ -3594,6 +3627,7 @@ namespace FalconPowerMeter
             this.utilitiesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.logDataToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.firmwareUpgradeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.zeroToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.saveRecallSetupToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.resetToFactorySettingsToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
@@ -4179,6 +4213,7 @@ namespace FalconPowerMeter
             resources.ApplyResources(this.utilitiesToolStripMenuItem, "utilitiesToolStripMenuItem");
             this.utilitiesToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.logDataToolStripMenuItem,
+            this.zeroToolStripMenuItem,
             this.firmwareUpgradeToolStripMenuItem});
             this.utilitiesToolStripMenuItem.Name = "utilitiesToolStripMenuItem";
             // 
@@ -4187,6 +4222,12 @@ namespace FalconPowerMeter
             this.logDataToolStripMenuItem.Name = "logDataToolStripMenuItem";
             resources.ApplyResources(this.logDataToolStripMenuItem, "logDataToolStripMenuItem");
             this.logDataToolStripMenuItem.Click += new System.EventHandler(this.logDataToolStripMenuItem_Click);
+            // 
+            // zeroToolStripMenuItem
+            // 
+            this.zeroToolStripMenuItem.Name = "zeroToolStripMenuItem";
+            resources.ApplyResources(this.zeroToolStripMenuItem, "zeroToolStripMenuItem");
+            this.zeroToolStripMenuItem.Click += new System.EventHandler(this.zeroToolStripMenuItem_Click);
             // 
             // firmwareUpgradeToolStripMenuItem
             // 
@@ -4387,6 +4428,7 @@ namespace FalconPowerMeter
         private DigitalDisplay.Windows.Forms.DigitalDisplay digitalDisplay1;
         private DigitalDisplay.Windows.Forms.DigitalDisplay digitalDisplay2;
         private System.Windows.Forms.ToolStripMenuItem firmwareUpgradeToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem zeroToolStripMenuItem;
         private System.Windows.Forms.Label label1;
         private NationalInstruments.UI.XYCursor xyCursor1;
         private Falcon.Windows.Forms.FalconTreeView falconTreeView1;

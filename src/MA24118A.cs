@@ -886,7 +886,7 @@ namespace FalconPowerMeter
                 {
                     newtimestamp = DateTime.Now;
                     timeElapsed = newtimestamp - oldtimestamp;
-                    if (timeElapsed.Seconds >= iLoggingInterval)
+                    if (timeElapsed.TotalSeconds >= iLoggingInterval)
                     {
                         CurrentTimeStamp = System.DateTime.Now.Hour.ToString() + ":" + System.DateTime.Now.Minute.ToString() + ":" + System.DateTime.Now.Second.ToString();
                         if (bRelative == false)

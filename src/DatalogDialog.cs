@@ -8,7 +8,7 @@ namespace FalconPowerMeter
     /// <summary>
     /// Sends start and stop data-logging commands for the current sensor through the sensor queue.
     /// </summary>
-    public class DatalogDialog : System.Windows.Forms.Form
+    public class DatalogDialog : ModalDialog
     {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.GroupBox gbxIntervalSetup;

@@ -10,7 +10,7 @@ namespace FalconPowerMeter
     /// <summary>
     /// Saves or recalls an instrument setup in one of ten numbered slots on the current sensor.
     /// </summary>
-    public class SaveRecallDialog : System.Windows.Forms.Form
+    public class SaveRecallDialog : ModalDialog
     {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.RadioButton btnRecall;

@@ -357,9 +357,10 @@ namespace FalconPowerMeter
                 {
                     SendToSensor(MA24118A.SCOPEPARAMS, 0, ScopePeriod, Dot(ScopePeriod) + "," + ScopeNumPoints);
                 }
+                // With gating on, the thread moves the gate and fence cursors to the new values.
                 if (GateStart != active.gatestart || GateEnd != active.gateend || FenceStart != active.fencestart || FenceEnd != active.fenceend)
                 {
-                    SendToSensor(MA24118A.GATEPARAMS, 0, 0, Dot(GateStart) + "," + Dot(GateEnd) + "," + Dot(FenceStart) + "," + Dot(FenceEnd));
+                    SendToSensor(MA24118A.GATEPARAMS, GateEnable ? 1 : 0, 0, Dot(GateStart) + "," + Dot(GateEnd) + "," + Dot(FenceStart) + "," + Dot(FenceEnd));
                 }
                 if (GateEnable != active.gateEnable)
                 {

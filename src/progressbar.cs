@@ -7,7 +7,7 @@ namespace FalconPowerMeter
     /// The wait window that MainForm.UpdateMainForm("WAIT") shows with ShowDialog while a sensor
     /// is busy, and "DONE" hides.
     /// </summary>
-    public class progressbar : Form
+    public class progressbar : ModalDialog
     {
         private Label lblWait;
         private ProgressBar progressBar1;
@@ -15,18 +15,6 @@ namespace FalconPowerMeter
         public progressbar()
         {
             InitializeComponent();
-        }
-
-        /// <summary>
-        /// Hiding a modal window ends its ShowDialog, so the main window is not left blocked.
-        /// </summary>
-        protected override void SetVisibleCore(bool value)
-        {
-            if (!value && Modal)
-            {
-                DialogResult = DialogResult.OK;
-            }
-            base.SetVisibleCore(value);
         }
 
         private void InitializeComponent()

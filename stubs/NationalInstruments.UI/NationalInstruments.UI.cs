@@ -349,6 +349,7 @@ namespace NationalInstruments.UI.WindowsForms
                 for (double v = first; v <= axis.Range.Maximum + interval * 1e-6; v += interval)
                 {
                     float p = map(v);
+                    if (Math.Abs(v) < interval * 1e-6) v = 0;
                     string text = div.LabelFormat == null ? v.ToString("G4") : div.LabelFormat.FormatDouble(v);
                     if (horizontal)
                     {

@@ -7,8 +7,9 @@
 # WMI stand-in reads them, in the file $WIN32_SERIALPORTS (default /tmp/falcon-sensors/ports).
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
-dir=$(dirname "${WIN32_SERIALPORTS:=/tmp/falcon-sensors/ports}")
+: "${WIN32_SERIALPORTS:=/tmp/falcon-sensors/ports}"
 export WIN32_SERIALPORTS
+dir=$(dirname "$WIN32_SERIALPORTS")
 mkdir -p "$dir"
 touch "$WIN32_SERIALPORTS"
 case "$1" in
@@ -31,7 +32,7 @@ pull)
   rm -f "$port.pid"
   ;;
 start)
-  "$0" plug "${2:--20}" >/dev/null
+  bash "$0" plug "${2:--20}" >/dev/null
   LD_PRELOAD="$here/Sensor/bin/Debug/net48/libptyshim.so" MONO_IOMAP=all exec mono "$here/../src/bin/Debug/net48/FalconPowerMeter.exe"
   ;;
 *)

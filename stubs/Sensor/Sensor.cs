@@ -96,8 +96,9 @@ namespace SensorStandIn
                 case "RDBUF":
                     return (Status() != 0 ? "e" : "") + Buffer();
                 case "ZERO":
+                    return "OK";
                 case "ABT":
-                    if (name == "ABT") settings["TRGARMTYP"] = "3";
+                    settings["TRGARMTYP"] = "3";
                     return "OK";
                 case "SAVE":
                     slots[value] = new Dictionary<string, string>(settings);

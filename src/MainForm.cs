@@ -791,7 +791,6 @@ namespace FalconPowerMeter
                                 try
                                 {
                                     LogForm.LogStatement("OK");
-                                    iSetAvgTrigState = newCmd.integerParam;
                                     if (newCmd.integerParam == 1)
                                     {
                                         updateCursor(cursorGateStart, ActiveSensorSettings.gatestart);
@@ -1256,10 +1255,11 @@ namespace FalconPowerMeter
                             if (bInputBufferHasData)
                             {
                                 // Gated power occupies the last 10 characters of the reply.
-                                // Removing 11 characters also drops the separator before it. For
-                                // example, "$,a,b,0000012345" keeps "$,a,b" and "0000012345".
+                                // Only those 10 are removed, so the separator after the last
+                                // sample stays. For example, "$,a,b,0000012345" keeps "$,a,b," and
+                                // "0000012345".
                                 string gateResult = results.Substring(results.Length - 10, 10);
-                                results = results.Remove(results.Length - 11);
+                                results = results.Remove(results.Length - 10);
                                 try
                                 {
                                     // A reply that does not start with '$' is not a data block.

@@ -115,6 +115,61 @@ namespace FalconPowerMeter.Tests
         }
 
         [Fact]
+        public void TriggerQueuesStandbyTheChangedSettingsAndTheArmAndRefusesALevelOutOfRange()
+        {
+            Member<ToolStripMenuItem>("scopeToolStripMenuItem").PerformClick();
+            Sent();
+            TriggerMenuControl trigger = Member<TriggerMenuControl>("ctrlTriggerMenu");
+            // As when the program finds an MA24118A
+            trigger.UpdateSensorName("MA24118A");
+            Button button = (Button)trigger.Controls.Find("btnTrigger", true)[0];
+            trigger.TrigSource = trigger.INTERNAL_TRG;
+            trigger.TrigArmType = trigger.ARM_AUTO;
+            trigger.TrigLevel = -20;
+            button.PerformClick();
+
+            List<MainForm.cmdParam> sent = Sent();
+            Assert.Equal(new uint[] { 20, 21, 19, 20 }, sent.Select(c => c.cmdCode));
+            Assert.Equal(new[] { 3, 0, 1, 0 }, sent.Select(c => c.integerParam));
+            Assert.Equal(-20, sent[1].doubleParam);
+
+            trigger.TrigLevel = 25;
+            StandInSensor.ClosingMessageBoxes(() => button.PerformClick());
+            Assert.Empty(Sent());
+            Assert.Equal(MainForm.ActiveSensorSettings.trglvl, trigger.TrigLevel);
+        }
+
+        [Fact]
+        public void ManualYLimitsKeepTheMinimumBelowTheMaximumAndTheTimeSpanStopsAtADay()
+        {
+            // Enter pressed in a toolbar box
+            MethodInfo keyPress = typeof(ToolStripControlHost).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
+            object[] enter = { new KeyPressEventArgs('\r') };
+            ToolStripTextBox min = Member<ToolStripTextBox>("txtMinYAxis");
+            ToolStripTextBox max = Member<ToolStripTextBox>("txtMaxYaxis");
+            ToolStripTextBox span = Member<ToolStripTextBox>("txtXAxis");
+            NationalInstruments.UI.YAxis yAxis = Member<NationalInstruments.UI.YAxis>("internalYAxis");
+            NationalInstruments.UI.XAxis xAxis = Member<NationalInstruments.UI.XAxis>("internalXAxis");
+
+            Member<ToolStripComboBox>("cmbScale").SelectedItem = "Manual";
+            min.Text = "-25";
+            keyPress.Invoke(min, enter);
+            max.Text = "-10";
+            keyPress.Invoke(max, enter);
+            Assert.Equal(new[] { -25.0, -10.0 }, new[] { yAxis.Range.Minimum, yAxis.Range.Maximum });
+
+            min.Text = "-5";
+            keyPress.Invoke(min, enter);
+            Assert.Equal(new[] { -25.0, -10.0 }, new[] { yAxis.Range.Minimum, yAxis.Range.Maximum });
+            Assert.Equal(-25, double.Parse(min.Text));
+
+            span.Text = "2000";
+            keyPress.Invoke(span, enter);
+            Assert.Equal("1440", span.Text);
+            Assert.Equal(1440, xAxis.Range.Maximum - xAxis.Range.Minimum);
+        }
+
+        [Fact]
         public void TimeOutTakesAPositiveWholeNumberAndAsksAgainForAnythingElse()
         {
             TimeOut dialog = new TimeOut { MyParentForm = form, SensorTimeOut = 10 };

@@ -16,7 +16,7 @@ namespace FalconPowerMeter.Tests
     sealed class StandInSensor : IDisposable
     {
         static readonly string Root = FindRoot();
-        static readonly string PortList = Path.Combine(Path.GetTempPath(), "falcon-tests-" + Process.GetCurrentProcess().Id, "ports");
+        public static readonly string PortList = Path.Combine(Path.GetTempPath(), "falcon-tests-" + Process.GetCurrentProcess().Id, "ports");
         public readonly string Port;
 
         public StandInSensor(double level = -20)

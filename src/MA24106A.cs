@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Threading;
 using System.IO.Ports;
+using System.Globalization;
 
 namespace FalconPowerMeter
 {
@@ -58,6 +59,12 @@ namespace FalconPowerMeter
 
             if (serialPortControl != null)
             {
+                // The port is closed only on an explicit dispose: a finalizer leaves it to the
+                // port's own finalizer.
+                if (disposing)
+                {
+                    serialPortControl.Close();
+                }
                 serialPortControl = null;
             }
 
@@ -91,11 +98,13 @@ namespace FalconPowerMeter
             try
             {
                 serialPortControl.Close();       
+                ok = true;
             }
             catch
             {
-                serialPortControl.DiscardOutBuffer();
-                serialPortControl.DiscardInBuffer();
+                // These ignore a missing port, as after a failed open or an earlier close.
+                CleanOutgoingBuffer();
+                CleanIncomingBuffer();
                 // Closing is retried on a separate thread that is joined at once, so this call
                 // still blocks until that attempt ends and its outcome is in ok.
                 Thread serialClose = new Thread(new ThreadStart(CloseSerialOnExit));
@@ -111,8 +120,7 @@ namespace FalconPowerMeter
                 imAlive = false;
             }
 
-            // Only CloseSerialOnExit sets ok, so after a direct Close that succeeds, this returns
-            // whatever ok last held (false if never set).
+            // ok tells whether the direct Close or the retry succeeded.
             return ok;
         }
 
@@ -179,9 +187,10 @@ namespace FalconPowerMeter
                 serialPortControl.DiscardInBuffer();
                 this.SendCommand("PWR?");
                 Thread.Sleep(80);
-                // ReadLine already removes the default "\n" terminator. Parsing uses the current
-                // culture, and "0.00" rounds, so a reply of -12.3456 becomes "-12.35 dBm".
-                double dbmPower = double.Parse(serialPortControl.ReadLine().TrimEnd('\n'));
+                // ReadLine already removes the default "\n" terminator. The sensor's '.' is swapped
+                // for the current culture's separator, and "0.00" rounds, so a reply of -12.3456
+                // becomes "-12.35 dBm".
+                double dbmPower = double.Parse(serialPortControl.ReadLine().TrimEnd('\n').Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
                 sResult = dbmPower.ToString("0.00")+" dBm";
             }
             catch (Exception e)
@@ -288,6 +297,7 @@ namespace FalconPowerMeter
             this.SendCommand("STATUS?");
             Thread.Sleep(50);
             sResult = this.ReceiveReply();
+            sErrorDescription = sResult;
 
             if (sErrorDescription.Length > 0)
             {

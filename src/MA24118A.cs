@@ -112,7 +112,8 @@ namespace FalconPowerMeter
         public int iAveragetype;        // Averaging Type
         public int iArmtyp;             // Arm type
         /// <summary>
-        /// Only CloseSerialOnExit sets this. SerialConnectionClose returns it.
+        /// Set by the direct Close in SerialConnectionClose and by CloseSerialOnExit.
+        /// SerialConnectionClose returns it.
         /// </summary>
         bool ok = false;                // To check success of command
         #region for log file - default values
@@ -190,6 +191,12 @@ namespace FalconPowerMeter
                 serialPortControl.Close();
                 serialPortControl = null;
             }
+            // The log is closed only on an explicit dispose: a finalizer may run after its file's.
+            if (disposing && sw != null)
+            {
+                sw.Close();
+                sw = null;
+            }
             GC.Collect();
         }
 
@@ -202,7 +209,8 @@ namespace FalconPowerMeter
         /// </summary>
         public string CommandManager(object msg)
         {
-            // Retry budget for the TRGARMTYP case: 10 attempts after the first.
+            // Retry budget for the arm-type retries (TRGARMTYP, KILL, UPGRADE) and the ABORTTRG
+            // retries: 10 attempts after the first.
             int count = SCOPEPARAMS;
             string reply = "";                  //To save the reply string
             commandStruct = (MainForm.cmdParam)msg;
@@ -210,11 +218,11 @@ namespace FalconPowerMeter
             switch (commandStruct.cmdCode)
             {
                 case KILL:
-                    // This loop ends only when the sensor answers "OK" to the arm-type command.
-                    // The reset and stop replies are ignored, and reply is forced to "OK" so that
-                    // the KILL request is stored.
+                    // This loop ends when the sensor answers "OK" to the arm-type command or the
+                    // retry budget runs out. The reset and stop replies are ignored, and reply is
+                    // forced to "OK" so that the KILL request is stored.
                     reply = SetTriggerArmTyp(commandStruct.integerParam);   //Set Arm Type
-                    while (reply != "OK")
+                    while (reply != "OK" && count-- > 0)
                     {
                         reply = SetTriggerArmTyp(commandStruct.integerParam);
                     }
@@ -241,16 +249,19 @@ namespace FalconPowerMeter
 
                 case UPGRADE:
                     // Arm type 3 must be accepted before UPGRADE is sent. Like the KILL loop, this
-                    // loop has no attempt limit.
+                    // loop ends when the retry budget runs out; the failed reply is then returned.
                     reply = SetTriggerArmTyp(3);
-                    while (reply != "OK")
+                    while (reply != "OK" && count-- > 0)
                     {
                         reply = SetTriggerArmTyp(3);
                     }
                     // The sensor's answer to UPGRADE is not read. It stays in the input buffer
                     // until the next discard.
-                    serialPortControl.WriteLine("UPGRADE");
-                    reply = "OK";
+                    if (reply == "OK")
+                    {
+                        serialPortControl.WriteLine("UPGRADE");
+                        reply = "OK";
+                    }
                     break;
 
                 case CHMOD:
@@ -356,7 +367,7 @@ namespace FalconPowerMeter
                     {
                         count--;
                         reply = SetTriggerArmTyp(commandStruct.integerParam);
-                        if (count == 0)
+                        if (count == 0 && reply != "OK")
                         {
                             imAlive = false;
                             break;
@@ -401,9 +412,9 @@ namespace FalconPowerMeter
                 case DATALOG:
                     // Initiate data logging
                     reply = SetDataLogging((object)commandStruct);
-                    // Any non-zero doubleParam marks logging as on here. SetDataLogging itself
-                    // opens the file only for exactly 1.
-                    bLogging = (commandStruct.doubleParam == 0) ? false : true;
+                    // Any non-zero doubleParam that SetDataLogging accepts marks logging as on
+                    // here. SetDataLogging itself opens the file only for exactly 1.
+                    bLogging = (commandStruct.doubleParam == 0 || reply != "OK") ? false : true;
                     break;
 
                 case UNIT:
@@ -415,15 +426,15 @@ namespace FalconPowerMeter
                     // Initiate Abort Trigger
                     reply = AbortTrigger();
                     // AbortTrigger returns "Again" only on a read timeout. The loop retries every
-                    // 50 ms until the sensor answers or another error occurs.
-                    while (reply == "Again")
+                    // 50 ms until the sensor answers, another error occurs or the retry budget runs
+                    // out.
+                    while (reply == "Again" && count-- > 0)
                     {
                         // RST is 50, so this is a 50 ms pause, not a reset.
                         Thread.Sleep(RST);
                         reply = AbortTrigger();
                     }
-                    // Gives the sensor another 50 ms after a successful abort before the next
-                    // command.
+                    // Gives the sensor another 50 ms after the abort before the next command.
                     Thread.Sleep(RST);
                     break;
 
@@ -498,15 +509,15 @@ namespace FalconPowerMeter
 
         /// <summary>
         /// If Close throws, a second Close is attempted on a separate thread, and this method waits
-        /// for it. The port is released in every case. The return value is the ok field, which only
-        /// that second attempt sets. After a direct successful Close it keeps whatever value it
-        /// already had, which is false when no fallback close has run.
+        /// for it. The port is released in every case. The return value tells whether the direct
+        /// Close or that second attempt succeeded.
         /// </summary>
         public bool SerialConnectionClose()
         {
             try
             {
                 serialPortControl.Close();
+                ok = true;
             }
             catch
             {
@@ -632,7 +643,7 @@ namespace FalconPowerMeter
                 SettingsStorage.UpdateMyNewSetting(commandStruct);
                 // The first field is the scope period.
                 strResults = commandStruct.stringParam.Split(',');
-                dblScopePeriod = double.Parse(strResults[0]);
+                dblScopePeriod = double.Parse(strResults[0].Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
 
                 commandStruct.cmdCode = FREQ;
                 serialPortControl.WriteLine("FREQ?");
@@ -1710,8 +1721,14 @@ namespace FalconPowerMeter
 
                     #region stream write settup
                     // CreateText overwrites an existing file at this path. If logging was already
-                    // running, the earlier writer is replaced without being closed here.
+                    // running, the earlier writer is closed first. Each point is flushed as it is
+                    // written, so a log that is never stopped keeps every point.
+                    if (sw != null)
+                    {
+                        sw.Close();
+                    }
                     sw = File.CreateText(dataInfo1.stringParam);
+                    sw.AutoFlush = true;
                     LogDataPoint("Initial setup information");
                     LogDataPoint("Sensor Model, " + modelNo);
                     LogDataPoint("Sensor Serial No, " + serialNo);
@@ -1735,6 +1752,8 @@ namespace FalconPowerMeter
             }
             catch (Exception e)
             {
+                // With no log to write to, readings are not logged.
+                bDataLogging = false;
                 return APPLICATION_ERR;
             }
         }

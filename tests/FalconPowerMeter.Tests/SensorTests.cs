@@ -1,5 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace FalconPowerMeter.Tests
@@ -43,6 +46,17 @@ namespace FalconPowerMeter.Tests
             return new MainForm.cmdParam { cmdCode = code, integerParam = integerParam, doubleParam = doubleParam, stringParam = stringParam };
         }
 
+        /// <summary>
+        /// Runs an action on this thread under a culture whose decimal separator is a comma.
+        /// </summary>
+        static void InGerman(Action action)
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try { action(); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+        }
+
         [Fact]
         public void GetAllSettingsFillsTheActiveSettings()
         {
@@ -62,6 +76,10 @@ namespace FalconPowerMeter.Tests
             Assert.Equal(9, s.gateend);
             Assert.Equal(-7.5, s.trglvl);
             Assert.Equal(4, sensor.nSlots);
+
+            Raw("SCOPEPARAMS 0.5,100");
+            InGerman(() => Assert.Equal("OK", sensor.GetAllSettings()));
+            Assert.Equal(0.5, sensor.dblScopePeriod);
         }
 
         [Fact]
@@ -109,6 +127,16 @@ namespace FalconPowerMeter.Tests
             Assert.Equal(9, lines.Length);
             Assert.EndsWith(" ,dBm", lines[8]);
             Assert.True(sensor.bLogging == false);
+
+            // A log that is never stopped, as when the program exits, keeps every point.
+            sensor.CommandManager(Command(MA24118A.DATALOG, 0, 1, file));
+            sensor.RequestPower();
+            Assert.Equal(8, File.ReadAllLines(file).Length);
+
+            // A file that cannot be made: the sensor goes on reading, and logging is off.
+            Assert.NotEqual("OK", sensor.CommandManager(Command(MA24118A.DATALOG, 0, 1, Path.Combine(file + ".missing", "log.csv"))));
+            Assert.InRange(double.Parse(sensor.RequestPower()), -20.1, -19.9);
+            Assert.False(sensor.bLogging);
         }
 
         [Fact]
@@ -136,6 +164,42 @@ namespace FalconPowerMeter.Tests
             Assert.Equal(0, sensor.mode);
 
             Assert.NotEqual("OK", sensor.CommandManager(Command(Port.RESET_FACTORY_SETTINGS, 5)));
+        }
+
+        [Fact]
+        public void CommandsThatRetryGiveUpWhenTheSensorStopsAnswering()
+        {
+            sensor.serialPortControl.ReadTimeout = 100;
+            standIn.Pause(true);
+            try
+            {
+                Func<uint, int, string> within = (code, integerParam) =>
+                {
+                    Task<string> run = Task.Run(() => sensor.CommandManager(Command(code, integerParam)));
+                    Assert.True(run.Wait(20000), "command " + code + " hangs");
+                    return run.Result;
+                };
+                Assert.NotEqual("OK", within(MA24118A.UPGRADE, 0));
+                Assert.Equal("Again", within(MA24118A.ABORTTRG, 0));
+                Assert.Equal("OK", within(MA24118A.KILL, 3));
+                within(MA24118A.TRGARMTYP, 3);
+                Assert.False(sensor.imAlive);
+            }
+            finally
+            {
+                standIn.Pause(false);
+            }
+        }
+
+        [Fact]
+        public void TheFirstDriverReadsPowerUnderACommaCultureAndClosesOnceOrTwice()
+        {
+            sensor.SerialConnectionClose();
+            MA24106A first = new MA24106A(standIn.Port);
+            Assert.True(first.SerialConnectionOpen());
+            InGerman(() => Assert.InRange(double.Parse(first.RequestPower().Split(' ')[0]), -20.1, -19.9));
+            Assert.True(first.SerialConnectionClose());
+            Assert.False(first.SerialConnectionClose());
         }
     }
 }

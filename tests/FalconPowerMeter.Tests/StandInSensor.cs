@@ -29,6 +29,14 @@ namespace FalconPowerMeter.Tests
             Script("pull " + Port);
         }
 
+        /// <summary>
+        /// Stops the sensor answering, with its port still open, or lets it go on.
+        /// </summary>
+        public void Pause(bool pause)
+        {
+            Process.Start("kill", (pause ? "-STOP " : "-CONT ") + File.ReadAllText(Port + ".pid").Trim()).WaitForExit();
+        }
+
         static string Script(string args)
         {
             ProcessStartInfo info = new ProcessStartInfo("bash", Path.Combine(Root, "stubs", "sensor.sh") + " " + args);

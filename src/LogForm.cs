@@ -58,6 +58,13 @@ namespace FalconPowerMeter
 				{
 					components.Dispose();
 				}
+				// Entries the timer has not written yet go to the file before it is closed.
+				lock (inputQueue)
+				{
+					logWriter.Write(inputString);
+					inputString = "";
+				}
+				logWriter.Close();
 			}
 			base.Dispose( disposing );
 		}

@@ -68,6 +68,7 @@ namespace FalconPowerMeter
         // Delegates
         public delegate void UpdateDigitalDisplayDelegate(Label lbl, string str);
         public delegate void UpdateDigitalDisplayDelegateVisible(Label lbl, bool bVisible);
+        public delegate void UpdateDigitalDisplayDelegateAlign(Label lbl, ContentAlignment align);
         public delegate void UpdateInternalGraphDelegate(object newInfo);
         public delegate void UpdateMainFormDelegate(string str);
         public delegate void UpdateCursorDelegate(NationalInstruments.UI.XYCursor Cursor, double dNum);
@@ -111,6 +112,7 @@ namespace FalconPowerMeter
         private ActiveSettingsUpdateDelegate activeSettingsUpdate;
         private UpdateDigitalDisplayDelegate pwrResult;
         private UpdateDigitalDisplayDelegateVisible pwrVisible;
+        private UpdateDigitalDisplayDelegateAlign pwrAlign;
         private UpdateInternalGraphDelegate internalPwrGraph;
         private UpdateMainFormDelegate updateMainForm;
         private UpdateCursorDelegate updateCursor;
@@ -158,6 +160,7 @@ namespace FalconPowerMeter
             // Delegage Assignments
             pwrResult = new UpdateDigitalDisplayDelegate(UpdateDigitalDisplay);
             pwrVisible = new UpdateDigitalDisplayDelegateVisible(UpdateDigitalDisplayVisible);
+            pwrAlign = new UpdateDigitalDisplayDelegateAlign(UpdateDigitalDisplayAlign);
             updateMainForm = new UpdateMainFormDelegate(UpdateMainForm);
             internalPwrGraph = new UpdateInternalGraphDelegate(UpdateInternalGraph);
             updateCursor = new UpdateCursorDelegate(UpdateGraphCursor);
@@ -990,7 +993,7 @@ namespace FalconPowerMeter
                             // Update Display 2 if switching ownership from 2 -> 1
                             if (OldFlags[D2_MaskP] && TheadControl.sid == OldID)
                             {
-                                digitalDisplay2.lblMain.TextAlign = ContentAlignment.MiddleCenter;
+                                UpdateDigitalDisplayAlign(digitalDisplay2.lblMain, ContentAlignment.MiddleCenter);
                                 UpdateDigitalDisplay(digitalDisplay2.lblComPort,        "Port Num");
                                 UpdateDigitalDisplay(digitalDisplay2.lblLogging,        "Log Data: OFF");
                                 UpdateDigitalDisplay(digitalDisplay2.lblZero,           "Not Zeroed");
@@ -1046,7 +1049,7 @@ namespace FalconPowerMeter
                                 UpdateDigitalDisplay(digitalDisplay1.lblSerialNumber,   "SerialNo");
                                 UpdateDigitalDisplay(digitalDisplay1.lblMain,           "No Sensor");
                                 UpdateDigitalDisplay(digitalDisplay1.lblWarnTopCenter,  "");
-                                digitalDisplay1.lblMain.TextAlign = ContentAlignment.MiddleCenter;
+                                UpdateDigitalDisplayAlign(digitalDisplay1.lblMain, ContentAlignment.MiddleCenter);
                             }
 
                             bvDisplayControl[D2_MaskP] = true;
@@ -1516,9 +1519,9 @@ namespace FalconPowerMeter
                             // When a warning is shown, the main value is right-aligned so it does
                             // not sit under the warning text.
                             if (warningMessage != ""){
-                                 digitalDisplay2.lblMain.TextAlign = ContentAlignment.MiddleRight;
+                                 UpdateDigitalDisplayAlign(digitalDisplay2.lblMain, ContentAlignment.MiddleRight);
                             }else{
-                                 digitalDisplay2.lblMain.TextAlign = ContentAlignment.MiddleCenter;
+                                 UpdateDigitalDisplayAlign(digitalDisplay2.lblMain, ContentAlignment.MiddleCenter);
                             }
                             UpdateDigitalDisplay(digitalDisplay2.lblWarnTopCenter, warningMessage);
                             UpdateDigitalDisplay(digitalDisplay2.lblOffset, myMA24118A.dOffset.ToString("0.00") + " dB");
@@ -1528,11 +1531,11 @@ namespace FalconPowerMeter
                         {
                             if (warningMessage != "")
                             {
-                                digitalDisplay1.lblMain.TextAlign = ContentAlignment.MiddleRight;
+                                UpdateDigitalDisplayAlign(digitalDisplay1.lblMain, ContentAlignment.MiddleRight);
                             }
                             else
                             {
-                                digitalDisplay1.lblMain.TextAlign = ContentAlignment.MiddleCenter;
+                                UpdateDigitalDisplayAlign(digitalDisplay1.lblMain, ContentAlignment.MiddleCenter);
                             }
                             UpdateDigitalDisplay(digitalDisplay1.lblWarnTopCenter, warningMessage);
                             UpdateDigitalDisplay(digitalDisplay1.lblOffset, myMA24118A.dOffset.ToString("0.00") + " dB");
@@ -1601,7 +1604,7 @@ namespace FalconPowerMeter
                     UpdateDigitalDisplay(digitalDisplay1.lblSensorModel,    "Model");
                     UpdateDigitalDisplay(digitalDisplay1.lblSerialNumber,   "SerialNo");
                     UpdateDigitalDisplay(digitalDisplay1.lblMain,           "No Sensor");
-                    digitalDisplay1.lblMain.TextAlign = ContentAlignment.MiddleCenter;
+                    UpdateDigitalDisplayAlign(digitalDisplay1.lblMain, ContentAlignment.MiddleCenter);
                     UpdateDigitalDisplay(digitalDisplay1.lblWarnTopCenter, "");
                 }
                 else if (bvDisplayControl[D2_MaskP])
@@ -1616,7 +1619,7 @@ namespace FalconPowerMeter
                     UpdateDigitalDisplay(digitalDisplay2.lblSerialNumber, "SerialNo");
                     UpdateDigitalDisplay(digitalDisplay2.lblMain, "No Sensor");
                     UpdateDigitalDisplay(digitalDisplay2.lblWarnTopCenter, "");
-                    digitalDisplay2.lblMain.TextAlign = ContentAlignment.MiddleCenter;
+                    UpdateDigitalDisplayAlign(digitalDisplay2.lblMain, ContentAlignment.MiddleCenter);
                 }
                 // Release Display Ownership
                 bvDisplayControl = this.releaseDelegate(bvDisplayControl);
@@ -1754,6 +1757,29 @@ namespace FalconPowerMeter
                 else
                 {
                     lbl.Visible = bVisible;
+                }
+            }
+            catch
+            {
+
+            }
+        }
+        /// <summary>
+        /// Aligns a power display label.
+        /// </summary>
+        private void UpdateDigitalDisplayAlign(Label lbl, ContentAlignment align)
+        {
+            try
+            {
+                // Invoke if from other thread
+                if (this.InvokeRequired)
+                {
+                    object[] arguments = new object[2] { lbl, align };
+                    this.BeginInvoke(pwrAlign, arguments);
+                }
+                else
+                {
+                    lbl.TextAlign = align;
                 }
             }
             catch
@@ -2350,11 +2376,11 @@ namespace FalconPowerMeter
                             {
                                 if (ActiveSensorSettings.numScopePoints > 100)
                                 {
-                                    this.waveForm.PlotY(numbers, (ActiveSensorSettings.period) / (2 * ActiveSensorSettings.numScopePoints), ActiveSensorSettings.period / ActiveSensorSettings.numScopePoints);
+                                    this.waveForm.PlotY(numbers, 0, ActiveSensorSettings.period / ActiveSensorSettings.numScopePoints);
                                 }
                                 else
                                 {
-                                    this.waveForm.PlotY(numbers, 0, ActiveSensorSettings.period / ActiveSensorSettings.numScopePoints);
+                                    this.waveForm.PlotY(numbers, (ActiveSensorSettings.period) / (2 * ActiveSensorSettings.numScopePoints), ActiveSensorSettings.period / ActiveSensorSettings.numScopePoints);
                                 }
                             }
                             numbers = null;
@@ -2435,13 +2461,13 @@ namespace FalconPowerMeter
                         sensorThread.Name           = "thread" + id.ToString(); // create individual thread name
                         TheadControl.sid            = id;
                         TheadControl.sPort          = s;
-                        sensorThread.Start(TheadControl);
-                        // The thread is started before it is listed. Its finally removes the same
-                        // key, so a thread that fails at once can race this Add.
+                        // The thread is listed before it starts, so its finally, which removes the
+                        // same key, runs after this Add even when the thread fails at once.
                         sensorThreadList.Add(id, sensorThread);
                         // Adds each sensor to a queue
                         Qcontroller.Add(id);
                         SettingsStorage.Add(id);                       
+                        sensorThread.Start(TheadControl);
                         
                     }
                 }
@@ -3539,11 +3565,11 @@ namespace FalconPowerMeter
 
             base.Dispose(disposing);
 
-            // The session log writer is closed after the base dispose, so the log is flushed when
-            // the form goes away.
+            // The session log is disposed after the base dispose, so its last entries and the
+            // writer are flushed when the form goes away.
             if (frmSessionLog != null)
             {
-                frmSessionLog.logWriter.Close();
+                frmSessionLog.Dispose();
                 frmSessionLog = null;
             }
 

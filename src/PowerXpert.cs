@@ -124,7 +124,8 @@ namespace FalconPowerMeter
 
 	/// <summary>
 	/// Each sensor id owns two queues, main to sensor and sensor to main, and each queue has its
-	/// own lock object, so traffic for one sensor never waits on another. All panels share one
+	/// own lock object. The lists that hold them are guarded by ListLock, taken first, because
+	/// sensors are added and removed while other threads use their queues. All panels share one
 	/// queue to main, guarded by UserControlLock.
 	/// </summary>
 	public class Qcontroller
@@ -132,6 +133,7 @@ namespace FalconPowerMeter
 		// queue locking between Main, the sensors and the UserControls
 
 		private static object UserControlLock = new object();  //object declaraion only once
+		private static object ListLock = new object();
 		private static Queue<object> userCtrlToMainQueue = new Queue<object> ();
 
 		private static SortedList<int, object> mainToSensorQLockList = new SortedList<int, object>();
@@ -144,10 +146,13 @@ namespace FalconPowerMeter
 		/// </summary>
 		public static void Add( int id )
 		{
-			mainToSensorQLockList.Add( id, new object() );
-			mainToSensorQList.Add( id, new Queue<object> () );
-			sensorToMainQLockList.Add( id, new object() );
-			sensorToMainQList.Add( id, new Queue<object> () );
+			lock (ListLock)
+			{
+				mainToSensorQLockList.Add( id, new object() );
+				mainToSensorQList.Add( id, new Queue<object> () );
+				sensorToMainQLockList.Add( id, new object() );
+				sensorToMainQList.Add( id, new Queue<object> () );
+			}
 		}
 
 		/// <summary>
@@ -156,10 +161,13 @@ namespace FalconPowerMeter
 		/// </summary>
 		public static void Remove( int id )
 		{
-			mainToSensorQList.Remove( id );
-			mainToSensorQLockList.Remove( id );
-			sensorToMainQLockList.Remove( id );
-			sensorToMainQList.Remove( id );
+			lock (ListLock)
+			{
+				mainToSensorQList.Remove( id );
+				mainToSensorQLockList.Remove( id );
+				sensorToMainQLockList.Remove( id );
+				sensorToMainQList.Remove( id );
+			}
 		}
 
 		/// <summary>
@@ -169,9 +177,12 @@ namespace FalconPowerMeter
 		public static void BroadcastRequestToAllSensors( object request )
 		{
 			LogForm.LogStatement( "Broadcasting to All sensors" );
-			IList<int> keys = mainToSensorQList.Keys;
-			foreach(int id in keys) {
-				EnqueueToSensor( id, request );
+			lock (ListLock)
+			{
+				IList<int> keys = mainToSensorQList.Keys;
+				foreach(int id in keys) {
+					EnqueueToSensor( id, request );
+				}
 			}
 		}
 
@@ -186,9 +197,12 @@ namespace FalconPowerMeter
 			// returns 1.
 			try
 			{
-				object threadLock = mainToSensorQLockList[id];
-				lock(threadLock) {
-					mainToSensorQList[id].Enqueue( request );
+				lock (ListLock)
+				{
+					object threadLock = mainToSensorQLockList[id];
+					lock(threadLock) {
+						mainToSensorQList[id].Enqueue( request );
+					}
 				}
 				retCode = 1;
 			}
@@ -208,10 +222,13 @@ namespace FalconPowerMeter
 		public static void EnqueueToMain( int id, object request )
 		{
 			// An unregistered id is not caught here, and the indexer throws KeyNotFoundException.
-			object threadLock = sensorToMainQLockList[id];
-			lock(threadLock) 
+			lock (ListLock)
 			{
-				sensorToMainQList[id].Enqueue(request);
+				object threadLock = sensorToMainQLockList[id];
+				lock(threadLock) 
+				{
+					sensorToMainQList[id].Enqueue(request);
+				}
 			}
 
 		}
@@ -222,16 +239,19 @@ namespace FalconPowerMeter
 		public static object DequeueFromMain( int id )
 		{
 			object response ;
-			object threadLock = mainToSensorQLockList[id];
+			lock (ListLock)
+			{
+				object threadLock = mainToSensorQLockList[id];
 
-			// Returns null when nothing is waiting, so a queued null reads the same as an empty
-			// queue.
-			lock(threadLock) {		// lock if any other thread is accessing
-				if( mainToSensorQList[id].Count > 0 ) {
-					response = mainToSensorQList[id].Dequeue();
-				}
-				else {
-					response = null;
+				// Returns null when nothing is waiting, so a queued null reads the same as an
+				// empty queue.
+				lock(threadLock) {		// lock if any other thread is accessing
+					if( mainToSensorQList[id].Count > 0 ) {
+						response = mainToSensorQList[id].Dequeue();
+					}
+					else {
+						response = null;
+					}
 				}
 			}
 			return response;
@@ -243,15 +263,18 @@ namespace FalconPowerMeter
 		public static object DequeueFromSensor( int id )
 		{
 			object response ;
-			object threadLock = sensorToMainQLockList[id];	
-			// Returns null when nothing is waiting; an unregistered id throws
-			// KeyNotFoundException.
-			lock(threadLock) {
-				if(sensorToMainQList[id].Count > 0 ) {
-					response = sensorToMainQList[id].Dequeue();
-				}
-				else {
-					response = null;
+			lock (ListLock)
+			{
+				object threadLock = sensorToMainQLockList[id];	
+				// Returns null when nothing is waiting; an unregistered id throws
+				// KeyNotFoundException.
+				lock(threadLock) {
+					if(sensorToMainQList[id].Count > 0 ) {
+						response = sensorToMainQList[id].Dequeue();
+					}
+					else {
+						response = null;
+					}
 				}
 			}
 			return response;

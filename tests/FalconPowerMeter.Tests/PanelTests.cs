@@ -32,8 +32,6 @@ namespace FalconPowerMeter.Tests
 
         public void Dispose()
         {
-            // The session log's timer would outlive the window, which the program does not.
-            Member<LogForm>("frmSessionLog").Dispose();
             form.Close();
             Qcontroller.Remove(0);
         }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Specialized;
+using System.Threading;
 using Xunit;
 
 namespace FalconPowerMeter.Tests
@@ -28,6 +30,43 @@ namespace FalconPowerMeter.Tests
                 Qcontroller.Remove(7);
                 Qcontroller.Remove(8);
             }
+        }
+
+        [Fact]
+        public void QcontrollerTakesASensorPluggedInAndOutWhileOthersBroadcastAndDequeue()
+        {
+            Qcontroller.Add(7);
+            Exception failure = null;
+            bool done = false;
+            Thread plugging = new Thread(() =>
+            {
+                try
+                {
+                    while (!done)
+                    {
+                        Qcontroller.Add(8);
+                        Qcontroller.Remove(8);
+                    }
+                }
+                catch (Exception e) { failure = e; }
+            });
+            plugging.Start();
+            try
+            {
+                for (int i = 0; i < 2000; i++)
+                {
+                    Qcontroller.BroadcastRequestToAllSensors("all");
+                    Qcontroller.DequeueFromMain(7);
+                }
+            }
+            finally
+            {
+                done = true;
+                plugging.Join();
+                Qcontroller.Remove(7);
+                Qcontroller.Remove(8);
+            }
+            Assert.Null(failure);
         }
 
         [Fact]

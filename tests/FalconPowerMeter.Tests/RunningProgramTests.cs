@@ -12,15 +12,16 @@ namespace FalconPowerMeter.Tests
 {
     /// <summary>
     /// The program as it runs, with one stand-in sensor plugged in: its thread finds the sensor,
-    /// reads it, follows the panels and ends when the sensor is pulled out.
+    /// reads it, follows the panels and ends when the sensor is pulled out or the program exits.
     /// </summary>
     public class RunningProgramTests : IDisposable
     {
-        readonly StandInSensor standIn = new StandInSensor(-20);
-        readonly MainForm form;
+        StandInSensor standIn;
+        MainForm form;
 
-        public RunningProgramTests()
+        void Start(double level)
         {
+            standIn = new StandInSensor(level);
             Environment.SetEnvironmentVariable("WIN32_SERIALPORTS", StandInSensor.PortList);
             MainForm.ActiveSensorSettings = new ActiveSettings();
             form = new MainForm();
@@ -30,8 +31,8 @@ namespace FalconPowerMeter.Tests
         public void Dispose()
         {
             // As on Exit: the sensor threads shut down before the window goes.
-            Member<LogForm>("frmSessionLog").Dispose();
-            form.Close();
+            if (!form.IsDisposed)
+                form.Close();
             standIn.Dispose();
         }
 
@@ -60,6 +61,7 @@ namespace FalconPowerMeter.Tests
         [Fact]
         public void TheSensorIsFoundReadFollowsScopeGatingAndGoesWhenPulledOut()
         {
+            Start(-20);
             TreeView tree = Member<TreeView>("falconTreeView1");
             Label readout = Member<DigitalDisplay.Windows.Forms.DigitalDisplay>("digitalDisplay1").lblMain;
             string serial = File.ReadAllLines(StandInSensor.PortList).Single(line => line.StartsWith(standIn.Port + "\t")).Split('\\').Last();
@@ -104,6 +106,35 @@ namespace FalconPowerMeter.Tests
                 standIn.Dispose();
                 Assert.True(WaitFor(() => readout.Text == "No Sensor" && tree.Nodes.Count == 0), "pulled out: " + readout.Text);
             });
+        }
+
+        [Fact]
+        public void AnOverRangeWarningIsShownAndExitEndsTheSensorAndKeepsTheLastLogEntries()
+        {
+            // As under a debugger: a control touched from a sensor thread throws.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                Start(25);
+                StandInSensor.ClosingMessageBoxes(() =>
+                {
+                    DigitalDisplay.Windows.Forms.DigitalDisplay display = Member<DigitalDisplay.Windows.Forms.DigitalDisplay>("digitalDisplay1");
+                    Assert.True(WaitFor(() => display.lblWarnTopCenter.Text == "Range 1 over range\n" && display.lblMain.TextAlign == ContentAlignment.MiddleRight, 30), "warning: " + display.lblMain.Text);
+
+                    string log = Path.Combine(Application.StartupPath, "Log.txt");
+                    long before = new FileInfo(log).Length;
+                    form.Close();
+                    using (FileStream file = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    {
+                        file.Seek(before, SeekOrigin.Begin);
+                        Assert.Contains("Removing thread0", new StreamReader(file).ReadToEnd());
+                    }
+                });
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+            }
         }
     }
 }

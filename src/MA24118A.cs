@@ -260,7 +260,6 @@ namespace FalconPowerMeter
                     if (reply == "OK")
                     {
                         serialPortControl.WriteLine("UPGRADE");
-                        reply = "OK";
                     }
                     break;
 

@@ -285,7 +285,7 @@ namespace FalconPowerMeter
                         UpdateMainForm("DISARM");                        
                         break;
                     }
-                case 20:
+                case cmdTriggerArmType:
                     {
                         break;
                     }
@@ -537,7 +537,7 @@ namespace FalconPowerMeter
                         //-----------------------------------------//
                         newCmd = (cmdParam)cmd;
                         // Sensor shut-down procedure
-                        if (newCmd.cmdCode == (uint)Port.SHUTDOWN)
+                        if (newCmd.cmdCode == Port.SHUTDOWN)
                         {
                             // The command chain below continues after SHUTDOWN, but the loop ends
                             // on the next check of imAlive.
@@ -549,7 +549,7 @@ namespace FalconPowerMeter
                         //---------------------------//
                        
                         // Trigger Zero Command
-                        if (newCmd.cmdCode == (uint)Port.ZERO)
+                        if (newCmd.cmdCode == Port.ZERO)
                         {
                             // Request the response
                             if (myMA24118A.CommandManager(cmd) == "OK")
@@ -771,7 +771,7 @@ namespace FalconPowerMeter
                             }                            
                         }
                         // Set arming type
-                        else if (newCmd.cmdCode == 20)
+                        else if (newCmd.cmdCode == cmdTriggerArmType)
                         {
                             if (myMA24118A.CommandManager(cmd) == "OK")
                             {
@@ -1162,7 +1162,7 @@ namespace FalconPowerMeter
                                     if ((iSetAvgTrigState == ctrlTriggerMenu.ARM_SINGLE) && (results != "OK"))
                                     {
                                         newCmd              = new cmdParam();
-                                        newCmd.cmdCode      = 20;
+                                        newCmd.cmdCode      = cmdTriggerArmType;
                                         newCmd.integerParam = 3;
                                         myMA24118A.CommandManager(newCmd);
                                         UpdateMainForm("ARM");
@@ -1175,7 +1175,7 @@ namespace FalconPowerMeter
                                     if ((iSetAvgTrigState == ctrlTriggerMenu.ARM_MULTI) && (results != "OK") && (myMA24118A.iAveragetype == 1))
                                     {
                                         newCmd = new cmdParam();
-                                        newCmd.cmdCode = 20;
+                                        newCmd.cmdCode = cmdTriggerArmType;
                                         newCmd.integerParam = 3;
                                         myMA24118A.CommandManager(newCmd);
                                         UpdateMainForm("ARM");
@@ -1202,7 +1202,7 @@ namespace FalconPowerMeter
                                 if ((iSetAvgTrigState == ctrlTriggerMenu.ARM_MULTI) && (AvgCnt == myMA24118A.nAverages))
                                 {
                                     newCmd = new cmdParam();
-                                    newCmd.cmdCode = 20;
+                                    newCmd.cmdCode = cmdTriggerArmType;
                                     newCmd.integerParam = 3;
                                     myMA24118A.CommandManager(newCmd);
                                     UpdateMainForm("ARM");
@@ -1224,7 +1224,7 @@ namespace FalconPowerMeter
 
                                     //Disarm sensor on communication timeout
                                     newCmd = new cmdParam();
-                                    newCmd.cmdCode = 20;
+                                    newCmd.cmdCode = cmdTriggerArmType;
                                     newCmd.integerParam = 3;
                                     myMA24118A.CommandManager(newCmd);
                                     updateMainForm("TIMEOUT");
@@ -2743,7 +2743,7 @@ namespace FalconPowerMeter
             try
             {
                 cmdParam newCmd     = new cmdParam();
-                newCmd.cmdCode      = 20;
+                newCmd.cmdCode      = cmdTriggerArmType;
                 // The arming command with parameter 3 disarms every sensor before shutdown, so no
                 // triggered read is left open.
                 newCmd.integerParam = 3;
@@ -3516,7 +3516,7 @@ namespace FalconPowerMeter
             newCommand = new cmdParam();
             // The sensor is disarmed first, so the settings reply is not mixed with triggered
             // data.
-            newCommand.cmdCode = 20;
+            newCommand.cmdCode = cmdTriggerArmType;
             newCommand.integerParam = 3;
             newCommand.doubleParam = 0;
             newCommand.stringParam = "";

@@ -320,7 +320,7 @@ namespace FalconPowerMeter
             // and the rearm.
             if (TrigSource != CONTINUOUS_TRG)
             {
-                issueCmd.cmdCode = 20;
+                issueCmd.cmdCode = MainForm.cmdTriggerArmType;
                 issueCmd.integerParam = 3;
                 issueCmd.doubleParam = 0.0;
                 issueCmd.stringParam = "";
@@ -328,7 +328,7 @@ namespace FalconPowerMeter
                 
                 if (MainForm.ActiveSensorSettings.trgedg != TrigEdge)
                 {
-                    issueCmd.cmdCode = 22;
+                    issueCmd.cmdCode = MainForm.cmdTriggerEdge;
                     issueCmd.integerParam = TrigEdge;
                     issueCmd.doubleParam = 0.0;
                     issueCmd.stringParam = "";
@@ -340,7 +340,7 @@ namespace FalconPowerMeter
                 }
                 if (MainForm.ActiveSensorSettings.trglvl != (TrigLevel - MainForm.ActiveSensorSettings.offset))
                 {
-                    issueCmd.cmdCode = 21;
+                    issueCmd.cmdCode = MainForm.cmdTriggerLevel;
                     issueCmd.integerParam = 0;
                     issueCmd.doubleParam = TrigLevel - MainForm.ActiveSensorSettings.offset;
                     issueCmd.stringParam = "";
@@ -349,7 +349,7 @@ namespace FalconPowerMeter
                 }
                 if (MainForm.ActiveSensorSettings.trgsrc != TrigSource)
                 {
-                    issueCmd.cmdCode = 19;
+                    issueCmd.cmdCode = MainForm.cmdTriggerSource;
                     issueCmd.integerParam = TrigSource;
                     issueCmd.doubleParam = 0.0;
                     issueCmd.stringParam = "";
@@ -358,7 +358,7 @@ namespace FalconPowerMeter
                 if (MainForm.ActiveSensorSettings.trgdly != TrigDelay)
                 {
                     double probe = double.Parse(tbxTrigDelay.Text);
-                    issueCmd.cmdCode = 23;
+                    issueCmd.cmdCode = MainForm.cmdTriggerDelay;
                     issueCmd.integerParam = 0;
                     issueCmd.doubleParam = TrigDelay;
                     issueCmd.stringParam = "";
@@ -367,14 +367,14 @@ namespace FalconPowerMeter
                 }
                 if (MainForm.ActiveSensorSettings.trgnoise != TrigNoise)
                 {
-                    issueCmd.cmdCode = 28;
+                    issueCmd.cmdCode = MainForm.cmdTriggerNoise;
                     issueCmd.integerParam = TrigNoise;
                     issueCmd.doubleParam = 0.0;
                     issueCmd.stringParam = "";
                     Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
                 }
 
-                issueCmd.cmdCode = 20;
+                issueCmd.cmdCode = MainForm.cmdTriggerArmType;
                 issueCmd.integerParam = TrigArmType;
                 issueCmd.doubleParam = 0.0;
                 issueCmd.stringParam = "";
@@ -383,14 +383,14 @@ namespace FalconPowerMeter
             }
             else
             {
-                issueCmd.cmdCode = 20;
+                issueCmd.cmdCode = MainForm.cmdTriggerArmType;
                 issueCmd.integerParam = 3;
                 issueCmd.doubleParam = 0.0;
                 issueCmd.stringParam = "";
                 Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
                 if (MainForm.ActiveSensorSettings.trgsrc != TrigSource)
                 {
-                    issueCmd.cmdCode = 19;
+                    issueCmd.cmdCode = MainForm.cmdTriggerSource;
                     issueCmd.integerParam = TrigSource;
                     issueCmd.doubleParam = 0.0;
                     issueCmd.stringParam = "";
@@ -405,7 +405,7 @@ namespace FalconPowerMeter
         private void btnAbortTrigger_Click(object sender, EventArgs e)
         {
             btnTrigger.Enabled = true;
-            issueCmd.cmdCode = 20;
+            issueCmd.cmdCode = MainForm.cmdTriggerArmType;
             issueCmd.integerParam = 3;
             issueCmd.doubleParam = 0.0;
             issueCmd.stringParam = "";
@@ -437,7 +437,7 @@ namespace FalconPowerMeter
                 cmbArmType.Enabled = true;
                 tbxTrigDelay.Enabled = true;
                 cmbArmType.SelectedIndex = 0;
-                if (cmbSource.SelectedIndex == (int)2)
+                if (cmbSource.SelectedIndex == 2)
                 {
                     tbxTrigLevel.Enabled = false;
                     CBoxTriggerNoise.Enabled = false;

@@ -18,8 +18,6 @@ namespace FalconPowerMeter
         #region Constant controll commands
         /// <summary>
         /// These codes travel in MainForm.cmdParam.cmdCode, and CommandManager switches on them.
-        /// RST (50) and SCOPEPARAMS (10) are also used in this class as a 50 ms sleep, a 10 ms
-        /// sleep and a retry count of 10, so changing their values changes those timings as well.
         /// </summary>
         public const int CHMOD          = 1; //& Change mode
         public const int CHOLD          = 2;
@@ -211,7 +209,7 @@ namespace FalconPowerMeter
         {
             // Retry budget for the arm-type retries (TRGARMTYP, KILL, UPGRADE) and the ABORTTRG
             // retries: 10 attempts after the first.
-            int count = SCOPEPARAMS;
+            int count = 10;
             string reply = "";                  //To save the reply string
             commandStruct = (MainForm.cmdParam)msg;
 
@@ -429,12 +427,11 @@ namespace FalconPowerMeter
                     // out.
                     while (reply == "Again" && count-- > 0)
                     {
-                        // RST is 50, so this is a 50 ms pause, not a reset.
-                        Thread.Sleep(RST);
+                        Thread.Sleep(50);
                         reply = AbortTrigger();
                     }
                     // Gives the sensor another 50 ms after the abort before the next command.
-                    Thread.Sleep(RST);
+                    Thread.Sleep(50);
                     break;
 
                 case GENABLE:
@@ -610,22 +607,21 @@ namespace FalconPowerMeter
                 commandStruct.doubleParam = double.Parse(tempString);
                 SettingsStorage.UpdateMyNewSetting(commandStruct);
 
-                // RST is 50, so this is a 50 ms pause between queries, not a reset.
-                Thread.Sleep(RST);
+                Thread.Sleep(50);
                 commandStruct.cmdCode = CWDUTY;
                 serialPortControl.WriteLine("CWDUTY?");
                 tempString = serialPortControl.ReadLine().Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
                 commandStruct.doubleParam = double.Parse(tempString);
                 SettingsStorage.UpdateMyNewSetting(commandStruct);
 
-                Thread.Sleep(RST);
+                Thread.Sleep(50);
                 commandStruct.cmdCode = CWREL;
                 serialPortControl.WriteLine("CWREL?");
                 commandStruct.integerParam = int.Parse(serialPortControl.ReadLine());
                 bRelative = (commandStruct.integerParam == 0) ? false : true;
                 SettingsStorage.UpdateMyNewSetting(commandStruct);
 
-                Thread.Sleep(RST);
+                Thread.Sleep(50);
                 commandStruct.cmdCode = TSLTPARAMS;
                 serialPortControl.WriteLine("TSLTPARAMS?");
                 commandStruct.stringParam = serialPortControl.ReadLine();
@@ -635,7 +631,7 @@ namespace FalconPowerMeter
                 strResults = commandStruct.stringParam.Split(',');
                 nSlots = int.Parse(strResults[0]);
 
-                Thread.Sleep(RST);
+                Thread.Sleep(50);
                 commandStruct.cmdCode = SCOPEPARAMS;
                 serialPortControl.WriteLine("SCOPEPARAMS?");
                 commandStruct.stringParam = serialPortControl.ReadLine();
@@ -945,12 +941,12 @@ namespace FalconPowerMeter
             {
                 serialPortControl.DiscardInBuffer();
                 SendCommand("RDBUF");
-                // 8 passes of 10 ms each (SCOPEPARAMS is 10) give about 80 ms for the buffer to
+                // 8 passes of 10 ms each give about 80 ms for the buffer to
                 // arrive, with the UI still responsive.
                 for (i = 0; i < 8; i++)
                 {
                     Application.DoEvents();
-                    Thread.Sleep(SCOPEPARAMS);
+                    Thread.Sleep(10);
                 }
                 strres = serialPortControl.ReadLine().TrimEnd(new char[] { '\n' });
 
@@ -1037,7 +1033,7 @@ namespace FalconPowerMeter
         }
 
         /// <summary>
-        /// Waits 50 ms (RST), then returns the first pending line with "\n" appended, or "" when
+        /// Waits 50 ms, then returns the first pending line with "\n" appended, or "" when
         /// nothing has arrived. Callers therefore never see a bare "OK" from this method.
         /// </summary>
         public string SendStart()
@@ -1045,7 +1041,7 @@ namespace FalconPowerMeter
             try
             {
                 SendCommand("START");
-                Thread.Sleep(RST);
+                Thread.Sleep(50);
                 if (serialPortControl.BytesToRead != 0)
                 {
                     return serialPortControl.ReadLine() + "\n";

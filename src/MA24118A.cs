@@ -408,7 +408,7 @@ namespace FalconPowerMeter
 
                 case DATALOG:
                     // Initiate data logging
-                    reply = SetDataLogging((object)commandStruct);
+                    reply = SetDataLogging(commandStruct);
                     // Any non-zero doubleParam that SetDataLogging accepts marks logging as on
                     // here. SetDataLogging itself opens the file only for exactly 1.
                     bLogging = (commandStruct.doubleParam == 0 || reply != "OK") ? false : true;
@@ -809,7 +809,6 @@ namespace FalconPowerMeter
                 Thread.Sleep(150);
                 string temp = serialPortControl.ReadLine();
 
-                string temp2 = temp;
                 string[] strResults = temp.Split(',');
                 modelNo = strResults[1];
                 serialNo = strResults[2];
@@ -1438,9 +1437,8 @@ namespace FalconPowerMeter
         {
             try
             {
-                double tempTrigger = trglvl;
-                LogForm.LogStatement(serialNo + ": TRGLVL " + tempTrigger.ToString());
-                serialPortControl.WriteLine("TRGLVL " + tempTrigger.ToString().Replace(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, "."));
+                LogForm.LogStatement(serialNo + ": TRGLVL " + trglvl.ToString());
+                serialPortControl.WriteLine("TRGLVL " + trglvl.ToString().Replace(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, "."));
                 return ReceiveReply();
             }
             catch

@@ -2761,8 +2761,7 @@ namespace FalconPowerMeter
                 watcher.Stop();
 
                 // Wait until threads clean up
-                IList<int> sensorsBeingWatched = new List<int>();
-                sensorsBeingWatched = sensorThreadList.Keys;
+                IList<int> sensorsBeingWatched = sensorThreadList.Keys;
 
                 // This busy wait ends only when every sensor thread has removed itself. The Keys
                 // view is live, so the count falls as threads finish.

@@ -18,8 +18,7 @@ namespace FalconPowerMeter
         /// </summary>
         public static void Add(int id)
         {
-            ActiveSettings asAdd = new ActiveSettings();
-            SensorSettingsList.Add(id, asAdd);
+            SensorSettingsList.Add(id, new ActiveSettings());
         }
 
         /// <summary>

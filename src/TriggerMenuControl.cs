@@ -357,7 +357,6 @@ namespace FalconPowerMeter
                 }
                 if (MainForm.ActiveSensorSettings.trgdly != TrigDelay)
                 {
-                    double probe = double.Parse(tbxTrigDelay.Text);
                     issueCmd.cmdCode = MainForm.cmdTriggerDelay;
                     issueCmd.integerParam = 0;
                     issueCmd.doubleParam = TrigDelay;

@@ -40,7 +40,7 @@ namespace FalconPowerMeter
         public const uint cmdMode               = MA24118A.CHMOD;
         public const uint cmdAperture           = MA24118A.CHAPERT;
         public const uint cmdTslt               = MA24118A.TSLTPARAMS;
-        public const uint cmdAverage            = MA24118A.SCOPEPARAMS;
+        public const uint cmdScope              = MA24118A.SCOPEPARAMS;
         public const uint cmdAverageType        = MA24118A.AVGTYP;
         public const uint cmdAverageAutoType    = MA24118A.AUTOAVG;
         public const uint cmdAverageCount       = MA24118A.AVGCNT;

@@ -126,15 +126,15 @@ namespace FalconPowerMeter
                     {
                     }
                     break;
-                case MainForm.cmdAverage:
+                case MainForm.cmdScope:
                     // Expects "period,points"; as with time slots, a field that fails to parse
                     // keeps its previous value.
-                    string[] avg = myParam.stringParam.Split(',');
+                    string[] scope = myParam.stringParam.Split(',');
 
                     try
                     {
-                        avg[0] = avg[0].Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
-                        MainForm.ActiveSensorSettings.period = double.Parse(avg[0]);
+                        scope[0] = scope[0].Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
+                        MainForm.ActiveSensorSettings.period = double.Parse(scope[0]);
                     }
                     catch
                     {
@@ -142,7 +142,7 @@ namespace FalconPowerMeter
 
                     try
                     {
-                        MainForm.ActiveSensorSettings.numScopePoints = int.Parse(avg[1]);
+                        MainForm.ActiveSensorSettings.numScopePoints = int.Parse(scope[1]);
                     }
                     catch
                     {

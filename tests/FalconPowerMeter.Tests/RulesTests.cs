@@ -93,7 +93,7 @@ namespace FalconPowerMeter.Tests
         {
             MainForm.ActiveSensorSettings = new ActiveSettings();
             Update(MainForm.cmdTslt, "4,2.5,x");
-            Update(MainForm.cmdAverage, "10.5,100");
+            Update(MainForm.cmdScope, "10.5,100");
             Update(MainForm.cmdTriggerGateValues, "1,9.5,2,3");
 
             ActiveSettings s = MainForm.ActiveSensorSettings;

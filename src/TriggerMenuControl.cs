@@ -254,7 +254,7 @@ namespace FalconPowerMeter
 
             // In mode 1 a negative delay must be shorter than the whole slot collection time. With
             // 4 slots of width 2, a delay of -8 is refused and -7.9 is accepted.
-            if (TrigSource != 0 && double.Parse(tbxTrigDelay.Text) < 0 && MainForm.ActiveSensorSettings.mode == 1)
+            if (TrigSource != CONTINUOUS_TRG && double.Parse(tbxTrigDelay.Text) < 0 && MainForm.ActiveSensorSettings.mode == 1)
             {
                 if ((double.Parse(tbxTrigDelay.Text) * -1) >= (MainForm.ActiveSensorSettings.tsltnum * MainForm.ActiveSensorSettings.tsltwdth))
                 {
@@ -271,7 +271,7 @@ namespace FalconPowerMeter
             }
 
             // In mode 2 the magnitude of a negative delay must be below the collection period.
-            if (TrigSource != 0 && double.Parse(tbxTrigDelay.Text) < 0 && MainForm.ActiveSensorSettings.mode == 2)
+            if (TrigSource != CONTINUOUS_TRG && double.Parse(tbxTrigDelay.Text) < 0 && MainForm.ActiveSensorSettings.mode == 2)
             {
                 if ((double.Parse(tbxTrigDelay.Text) * -1) >= MainForm.ActiveSensorSettings.period)
                 {

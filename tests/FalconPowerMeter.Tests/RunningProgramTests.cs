@@ -34,6 +34,9 @@ namespace FalconPowerMeter.Tests
             if (!form.IsDisposed)
                 form.Close();
             standIn.Dispose();
+            // The window's calls that the sensor thread posted as it ended run now, not in the
+            // next test's message loop.
+            Application.DoEvents();
         }
 
         T Member<T>(string name)

@@ -843,12 +843,10 @@ namespace FalconPowerMeter
                 // PWR? query.
                 serialPortControl.DiscardInBuffer();
                 serialPortControl.DiscardOutBuffer();
-                // Keeps at least 46 ms between power queries. The UI keeps pumping messages while
-                // waiting.
+                // Keeps at least 46 ms between power queries.
                 while ((DateTime.Now - lastpower).TotalMilliseconds < 46)
                 {
                     Thread.Sleep(1);
-                    Application.DoEvents();
                 }
                 SendCommand("PWR?");
 
@@ -941,10 +939,9 @@ namespace FalconPowerMeter
                 serialPortControl.DiscardInBuffer();
                 SendCommand("RDBUF");
                 // 8 passes of 10 ms each give about 80 ms for the buffer to
-                // arrive, with the UI still responsive.
+                // arrive.
                 for (i = 0; i < 8; i++)
                 {
-                    Application.DoEvents();
                     Thread.Sleep(10);
                 }
                 strres = serialPortControl.ReadLine().TrimEnd(new char[] { '\n' });

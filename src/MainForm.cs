@@ -3189,7 +3189,7 @@ namespace FalconPowerMeter
             {
                 txtXAxis.Focus();
                 
-                XAxis = internalXAxis.Range.Maximum;
+                XAxis = Math.Round(internalXAxis.Range.Maximum - internalXAxis.Range.Minimum, 2);
                 if (!String.IsNullOrEmpty(txtXAxis.Text))
                 {
                     txtXAxis.SelectionStart = 0;
@@ -3230,7 +3230,7 @@ namespace FalconPowerMeter
             catch
             {
                 txtXAxis.Focus();
-                XAxis = internalXAxis.Range.Maximum;
+                XAxis = Math.Round(internalXAxis.Range.Maximum - internalXAxis.Range.Minimum, 2);
                 if (!String.IsNullOrEmpty(txtXAxis.Text))
                 {
                     txtXAxis.SelectionStart = 0;

@@ -349,6 +349,8 @@ namespace FalconPowerMeter
                 if (TslotNumSlots != active.tsltnum || TslotWidth != active.tsltwdth || TslotExclusionStart != active.tsltexs || TslotExclusionEnd != active.tsltexe)
                 {
                     SendToSensor(MA24118A.TSLTPARAMS, TslotNumSlots, 0, TslotNumSlots + "," + Dot(TslotWidth) + "," + Dot(TslotExclusionStart) + "," + Dot(TslotExclusionEnd));
+                    // The main form sets the graph's X axis from the slot count or the period.
+                    RaiseToMainForm(Port.PORT_MODE, mode, 0);
                 }
             }
             else if (mode == SCOPE_MODE)
@@ -356,6 +358,7 @@ namespace FalconPowerMeter
                 if (ScopePeriod != active.period || ScopeNumPoints != active.numScopePoints)
                 {
                     SendToSensor(MA24118A.SCOPEPARAMS, 0, ScopePeriod, Dot(ScopePeriod) + "," + ScopeNumPoints);
+                    RaiseToMainForm(Port.PORT_MODE, mode, 0);
                 }
                 // With gating on, the thread moves the gate and fence cursors to the new values.
                 if (GateStart != active.gatestart || GateEnd != active.gateend || FenceStart != active.fencestart || FenceEnd != active.fenceend)

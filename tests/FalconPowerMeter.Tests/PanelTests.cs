@@ -76,6 +76,15 @@ namespace FalconPowerMeter.Tests
             Assert.Equal(1, sent[0].integerParam);
             Assert.Equal("4,10,0,0", sent[2].stringParam);
 
+            // A new slot count in slot mode: the graph's X axis and the time span box follow.
+            MainForm.ActiveSensorSettings.mode = 1;
+            MainForm.ActiveSensorSettings.tsltnum = 4;
+            setup.TslotNumSlots = 6;
+            setup.btnApplyChanges.PerformClick();
+            Assert.Equal(new uint[] { MA24118A.TSLTPARAMS }, Sent().Select(c => c.cmdCode));
+            Assert.Equal(6, Member<NationalInstruments.UI.XAxis>("internalXAxis").Range.Maximum);
+            Assert.Equal("6", Member<ToolStripTextBox>("txtXAxis").Text);
+
             Member<ToolStripMenuItem>("scopeToolStripMenuItem").PerformClick();
             Sent();
             setup.ScopePeriod = 10;
@@ -138,7 +147,7 @@ namespace FalconPowerMeter.Tests
         }
 
         [Fact]
-        public void ManualYLimitsKeepTheMinimumBelowTheMaximumAndTheTimeSpanStopsAtADay()
+        public void ManualYLimitsKeepTheMinimumBelowTheMaximumAndTheTimeSpanStopsAtADayAndRefillsARefusedEntry()
         {
             // Enter pressed in a toolbar box
             MethodInfo keyPress = typeof(ToolStripControlHost).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -165,6 +174,12 @@ namespace FalconPowerMeter.Tests
             keyPress.Invoke(span, enter);
             Assert.Equal("1440", span.Text);
             Assert.Equal(1440, xAxis.Range.Maximum - xAxis.Range.Minimum);
+
+            // A refused span after the chart has rolled over is refilled with the span.
+            xAxis.Range = new NationalInstruments.UI.Range(1440, 2880);
+            span.Text = "3a";
+            keyPress.Invoke(span, enter);
+            Assert.Equal("1440", span.Text);
         }
 
         [Fact]
